@@ -63,7 +63,7 @@ namespace HelpdeskMonitorEmailService
                 ProcessStartInfo procStartInfo = new ProcessStartInfo(@"C:\helpdesk_service\MonitorEmail.exe");
                 procStartInfo.WindowStyle = ProcessWindowStyle.Hidden;
                 // A new process starts every interval whether or not the previous one has exited.
-                Process.Start(procStartInfo);
+                Process.Start(procStartInfo)?.Dispose();
             }
             catch (Exception ex)
             {
