@@ -53,9 +53,9 @@ namespace HelpdeskMonitorEmailService
         /// <summary>
         /// 定时器的调用方法
         /// </summary>
-        /// <param name="i">i</param>
-        /// <param name="handler">handler</param>
-        public void timer1_Elapsed(object i, ElapsedEventArgs handler)
+        /// <param name="sender">sender</param>
+        /// <param name="e">e</param>
+        public void timer1_Elapsed(object sender, ElapsedEventArgs e)
         {
             try
             {
