@@ -24,19 +24,19 @@ namespace HelpdeskMonitorEmailService
             timer1 = new Timer();
 
             string file = @"C:\helpdesk_service\MonitorEmail.exe.config";
-            string intervalMillisecond = "";
+            string intervalSeconds = "";
             
             // Ten minutes (600000 ms) unless the config file holds a monitor_interval value.
             timer1.Interval = 10*60*1000;
             if (File.Exists(file))
             {
-                intervalMillisecond = GetSettings(file);
-                if (intervalMillisecond != "")
+                intervalSeconds = GetSettings(file);
+                if (intervalSeconds != "")
                 {
                     // The setting is in seconds, so "300" gives 300000 ms. Zero, a negative or
                     // non-numeric value, or more than 2147483 seconds throws, so the service fails
                     // to start.
-                    timer1.Interval = int.Parse(intervalMillisecond) * 1000;
+                    timer1.Interval = int.Parse(intervalSeconds) * 1000;
                 }
             }
             
